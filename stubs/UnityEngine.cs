@@ -32,12 +32,7 @@ namespace UnityEngine
         /// </summary>
         public static T FindObjectOfType<T>() where T : Object
         {
-            foreach (GameObject item in Engine.objects)
-            {
-                if (item.activeSelf && item.GetComponent<T>() != null)
-                    return item.GetComponent<T>();
-            }
-            return null;
+            return Engine.objects.Where(item => item.activeSelf).Select(item => item.GetComponent<T>()).FirstOrDefault(found => found != null);
         }
     }
 
