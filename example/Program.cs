@@ -27,7 +27,8 @@ public static class Program
         menu.VideoButtonClicked();
         Say($"Video for coins: {Menu(menu)}, ads shown {Advertisement.shown}");
         menu.BuyButtonClicked();
-        Say($"Buy: buy dialog {Shown(menu.BuyDialog)}");
+        Engine.Frame(0.1f);
+        Say($"Buy, frame: buy dialog {Shown(menu.BuyDialog)}, {Menu(menu)}");
         menu.YesButtonClickedBuyDialog();
         Say($"Yes: {Menu(menu)}, Bus2Status {PlayerPrefs.GetInt("Bus2Status")}");
         menu.SelectButtonClicked();
@@ -50,7 +51,7 @@ public static class Program
         Say($"Skip: intro camera {Shown(level.Intro.gameObject)}, gameplay {Shown(level.Gameplay.gameObject)}, {Bus()}");
         InputHandlerScript input = level.Input;
         Say($"Controls: car {Shown(input.CarControls)}, bike {Shown(input.BikeControls)}, cycle {Shown(input.CycleControls)}");
-        Say($"Track: {Engine.Objects.Count(item => item.name.EndsWith("(Clone)"))} pieces");
+        Say("Track pieces at z: " + string.Join(", ", Engine.Objects.Where(item => item.name.EndsWith("(Clone)")).Select(item => item.transform.position.z)));
         level.Gameplay.ShowGameButtons();
         Say($"Game buttons: {Shown(level.Gameplay.GameButtons[0])}");
         level.Drive(level.Checkpoint);

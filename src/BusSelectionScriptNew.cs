@@ -71,6 +71,13 @@ public class BusSelectionScriptNew : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
+        // While the buy or not-enough-cash dialog is open the arrows stay hidden, so the bus can't
+        // change under it.
+        if (BuyDialog.activeSelf || NotEnoughCashDialog.activeSelf)
+        {
+            return;
+        }
+
         // Left arrow hidden on the first bus, right arrow hidden on the last one.
         if (currentBus == 1)
         {

@@ -162,7 +162,7 @@ public class LevelTests : SceneTest
         GameObject[] copies = Engine.Objects.Where(item => item.name.EndsWith("(Clone)")).ToArray();
         Assert.Equal(7, Active(copies).Length);
         Assert.Equal(new[] { "Track1(Clone)", "Track2(Clone)" }, copies.Take(2).Select(copy => copy.name));
-        Assert.All(copies, copy => Assert.Equal(copy.name == "Track1(Clone)" ? 0 : 100, copy.transform.position.z));
+        Assert.Equal(new[] { 0f, 100, 200, 300, 400, 500, 600 }, copies.Select(copy => copy.transform.position.z));
     }
 
     [Fact]

@@ -52,7 +52,8 @@ public class MenuTests : SceneTest
         menu.RightButtonClicked();
         PlayerPrefs.SetInt("Bus2Status", 0);
         menu.BuyButtonClicked();
-        Assert.Equal(new[] { 0 }, Active(menu.BuyDialog, menu.BuyButton));
+        Engine.Frame(0.25f);
+        Assert.Equal(new[] { 0 }, Active(menu.BuyDialog, menu.BuyButton, menu.leftButton, menu.rightButton));
         menu.NoButtonClickedBuyDialog();
         Assert.Equal(new[] { 1 }, Active(menu.BuyDialog, menu.BuyButton));
         menu.BuyButtonClicked();
@@ -62,7 +63,8 @@ public class MenuTests : SceneTest
         Assert.Equal(100, PlayerPrefs.GetInt("UserCash"));
         Assert.Equal("100", menu.cashText.text);
         menu.BuyButtonClicked();
-        Assert.Equal(new[] { 0 }, Active(menu.NotEnoughCashDialog, menu.BuyDialog));
+        Engine.Frame(0.25f);
+        Assert.Equal(new[] { 0 }, Active(menu.NotEnoughCashDialog, menu.BuyDialog, menu.leftButton, menu.rightButton));
         menu.OkButtonNotEnoughCash();
         Assert.Equal(new[] { 1 }, Active(menu.NotEnoughCashDialog, menu.BuyButton));
     }
