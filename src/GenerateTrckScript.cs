@@ -6,10 +6,10 @@ public class GenerateTrckScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        GenerateTracke();
+        GenerateTrack();
 	}
 
-    void GenerateTracke()
+    void GenerateTrack()
     {
         GameObject track_1, track_2;
         // Tracks must hold at least two prefabs, or indexing throws.
@@ -22,7 +22,7 @@ public class GenerateTrckScript : MonoBehaviour {
         {
             // Integer Random.Range excludes its upper bound, so rand is only 0 or 1.
             int rand = Random.Range(0, 2);
-            GameObject temp = Instantiate(Tracks[rand], track_2.transform.position + step * (num + 1), Quaternion.identity) as GameObject;
+            Instantiate(Tracks[rand], track_2.transform.position + step * (num + 1), Quaternion.identity);
         }
     }
 
