@@ -30,9 +30,8 @@ public class GameplayScript : MonoBehaviour {
         float y = PlayerPrefs.GetFloat("LastCheckpoint Y" + MyVehicleManager.defaultVehicle);
         float z = PlayerPrefs.GetFloat("LastCheckpoint Z" + MyVehicleManager.defaultVehicle);
 
-        float rotX = PlayerPrefs.GetFloat("LastCheckpointRotation X" + MyVehicleManager.defaultVehicle);
         float rotY = PlayerPrefs.GetFloat("LastCheckpointRotation Y" + MyVehicleManager.defaultVehicle);
-        float rotZ = PlayerPrefs.GetFloat("LastCheckpointRotation Z" + MyVehicleManager.defaultVehicle); ;
+        float rotZ = PlayerPrefs.GetFloat("LastCheckpointRotation Z" + MyVehicleManager.defaultVehicle);
 
 
         // Keys that were never saved read as 0, so a zero on any axis is taken to mean there is no
@@ -60,8 +59,6 @@ public class GameplayScript : MonoBehaviour {
 
 
         currentTime = LevelTime;
-
-        int selectedMode = PlayerPrefs.GetInt("SelectedMode",1);
 
     }
 
@@ -107,11 +104,11 @@ public class GameplayScript : MonoBehaviour {
             Advertisement.Show("rewardedVideo", options);
         }
 		else {
-			StartCoroutine (chekcInternet ());
+			StartCoroutine (CheckInternet ());
 		}
     }
 		
-	IEnumerator chekcInternet() {
+	IEnumerator CheckInternet() {
 		// WaitForSeconds runs on scaled time, so the time scale must be above 0 or the image would
 		// never hide.
 		Time.timeScale = 1;
@@ -283,8 +280,8 @@ public class GameplayScript : MonoBehaviour {
 
         // The counter is stored in PlayerPrefs, so every other pause shows an interstitial (counts
         // 0, 2, 4 and so on), even across sessions.
-        int threshold = PlayerPrefs.GetInt("AdCallNo", 0);
-        if (threshold % 2 == 0)
+        int adCallCount = PlayerPrefs.GetInt("AdCallNo", 0);
+        if (adCallCount % 2 == 0)
         {
             print("Call to unity ad");
             GoogleMobileAdsDemoScript mScript = FindObjectOfType<GoogleMobileAdsDemoScript>();
@@ -294,8 +291,8 @@ public class GameplayScript : MonoBehaviour {
         else 
         {
         }
-        threshold++;
-        PlayerPrefs.SetInt("AdCallNo", threshold);
+        adCallCount++;
+        PlayerPrefs.SetInt("AdCallNo", adCallCount);
 		pausedialouge.SetActive(true);
 	}
 }
