@@ -80,9 +80,9 @@ public class InputHandlerScript : MonoBehaviour
         bikeScript.steerAmount = amount;
     }
 
-    public void BikeHandBrake(bool HBrakeing)
+    public void BikeHandBrake(bool handBraking)
     {
-        bikeScript.brake = HBrakeing;
+        bikeScript.brake = handBraking;
     }
 
     #endregion
